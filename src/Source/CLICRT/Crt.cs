@@ -129,6 +129,20 @@ private unsafe sbyte* GetUnmanagedString(string s)
 
 internal class Module
 {
+    // DLL_PROCESS_ATTACH (1) and DLL_PROCESS_DETACH (0) of the engine's entry point.
+    public static unsafe int __crt_dll_initialize() { return _DllMainCRTStartup(null, 1, null); }
+
+    public static unsafe int __crt_dll_terminate() { return _DllMainCRTStartup(null, 0, null); }
+
+    // The engine's registration-pending pointer.
+    public static unsafe void* an { get { return GetRegistrationPending(); } }
+
+    [DllImport("eLic")]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void* GetRegistrationPending();
+
+    [DllImport("eLic")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int _DllMainCRTStartup(void* param0, uint param1, void* param2);
@@ -145,14 +159,17 @@ internal class Module
     [SuppressUnmanagedCodeSecurity]
     public static extern uint GetCurrentThreadId();
     
+    [DllImport("eLic")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int GetMeteringType();
     
+    [DllImport("eLic")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int GetMeter();
     
+    [DllImport("eLic")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern uint GetAccessKey();
@@ -201,7 +218,12 @@ internal class Module
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int ValidateSN(sbyte* param0, sbyte* param1, sbyte* param2);
     
+    [DllImport("eLic")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int TermLicByProductCode(sbyte* param0, int param1);
 }
+
+internal struct tm { }
+
+internal struct _USER_REGISTRATION_INFO { }

@@ -145,7 +145,7 @@ internal class Module
     [DllImport("eLic")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int _DllMainCRTStartup(void* param0, uint param1, void* param2);
+    public static extern unsafe int _DllMainCRTStartup(void* module, uint reason, void* reserved);
     
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -221,7 +221,7 @@ internal class Module
     [DllImport("eLic")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int TermLicByProductCode(sbyte* param0, int param1);
+    public static extern unsafe int TermLicByProductCode(sbyte* productCode, int param1);
 }
 
 internal struct tm { }
